@@ -646,9 +646,9 @@ namespace CompareFile
         private void CompareData(ref int startOriginal, ref int startModified, ref int Length)
         {
             int prevMatchNumberOriginal = -1;
-            int prevMatchNumberModified = -1;
             for (int nOriginal = 0; nOriginal < _original.Count; nOriginal++)
             {
+                int prevMatchNumberModified = -1;
                 if (_original[nOriginal].Match)
                 {
                     prevMatchNumberOriginal = _original[nOriginal].MatchNumber;
