@@ -770,9 +770,9 @@ namespace HiLabel
 							{
 								if (_pos.X < 0)
 								{
-									// The horizontal offset is rescaled on a 0–100 range, then
+									// The horizontal offset is rescaled on the bar's range, then
 									// clamped to the bar's limits.
-									value = (-100 * _pos.X) / (_contentSize.Width - _clientAreaWithoutScrollbar.Width);
+									value = (hScrollBar1.Maximum * -_pos.X) / (_contentSize.Width - _clientAreaWithoutScrollbar.Width);
 
 									if (value >= hScrollBar1.Minimum && value <= hScrollBar1.Maximum)
 									{

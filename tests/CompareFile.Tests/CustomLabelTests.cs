@@ -43,6 +43,14 @@ namespace CompareFile.Tests
                 Assert.False(view[0].Visible);
                 Assert.True(vertical.Value > 0);
 
+                // Scrolled a quarter of the way right, then widened a little: the thumb keeps its place.
+                Ui.Raise(horizontal, "OnScroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, (horizontal.Maximum - 9) / 4));
+                Assert.True(view[0].X < 0);
+                host.ClientSize = new Size(240, 120);
+                Application.DoEvents();
+                float content = -view[0].X / (Enumerable.Range(0, view.Count).Max(i => view[i].Width) - view.ClientAreaWithoutScrollbar.Width);
+                Assert.InRange((float)horizontal.Value / (horizontal.Maximum - 9), content - 0.2f, content + 0.2f);
+
                 // Grown past its content, the view drops both bars.
                 host.ClientSize = new Size(900, 400);
                 Application.DoEvents();

@@ -91,7 +91,7 @@ namespace CompareFile.Tests
         /// <summary>Raises a control's event as Windows Forms does, through its protected OnXxx.</summary>
         public static void Raise(Control control, string onEvent, EventArgs e)
         {
-            typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null)
+            control.GetType().GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null)
                 .Invoke(control, new object[] { e });
             Application.DoEvents();
         }
