@@ -730,9 +730,11 @@ namespace CompareFile
             // The gray strip is as wide as the measured number, so it grows with wider numbers.
             SolidBrush backFill = new SolidBrush(Color.LightGray);
             e.Graphics.FillRectangle(backFill, new Rectangle(e.Bounds.X, e.Bounds.Y, (int)(size.Width), e.Bounds.Height));
+            backFill.Dispose();
 
             SolidBrush fill = new SolidBrush(c);
             e.Graphics.DrawString(no + " " + x.Data, e.Font, fill, new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height));
+            fill.Dispose();
 
             e.DrawFocusRectangle();
         }
