@@ -61,8 +61,8 @@ namespace HiLabel
 
 		void CustomLabel_GotFocus(object sender, EventArgs e)
 		{
-			// The caret is put on the first line only on the first focus in TextMode, when no line
-			// is selected yet.
+			// The caret is put on the first line on focus in TextMode while no line is selected:
+			// at the first focus, or after the page was cleared or reloaded.
 			if(SelectedIndex == -1 && TextMode == TextMode.TextMode)
 			{
 				if(_page.Count > 0)
@@ -119,7 +119,8 @@ namespace HiLabel
 				AutoSize = false;
 
 			// 背景を塗りつぶす
-			e.Graphics.FillRectangle(new SolidBrush(this.BackColor), new Rectangle(0, 0, Width, Height));
+			using (SolidBrush back = new SolidBrush(this.BackColor))
+				e.Graphics.FillRectangle(back, new Rectangle(0, 0, Width, Height));
 
 			for (int i = 0; i < _page.Count; i++)
 			{
@@ -224,7 +225,7 @@ namespace HiLabel
 				return;
 
 			// とりあえずページをバッファに戻す
-			_page.Clear();
+			Clear();
 
 			// Line numbers start at 1, while page indices start at 0.
 			int i = 1;   // 行番号カウンタ
@@ -254,10 +255,14 @@ namespace HiLabel
 		public void GetItems()
 		{
 			if (Items.Length == 0)
+			{
+				Clear();
+				Invalidate();
 				return;
+			}
 
 			// とりあえずページをバッファに戻す
-			_page.Clear();
+			Clear();
 
 			for (int i = 0; i < Items.Length; i++)
 			{
@@ -333,6 +338,7 @@ namespace HiLabel
 		public void Clear()
 		{
 			_page.Clear();
+			SelectedIndex = -1;
 		}
 		#endregion
 
@@ -555,6 +561,9 @@ namespace HiLabel
 		{
 			get
 			{
+				if (SelectedIndex < 0 || _page.Count <= SelectedIndex)
+					return null;
+
 				return _page[SelectedIndex].Text;
 			}
 		}
@@ -984,8 +993,9 @@ namespace HiLabel
 
 				Form1 ownerForm = OwnerForm;
 
+				// A view without an OwnerForm stands alone and has no other view to follow.
 				// 左側
-				if (this == ownerForm.CustomLabels[0])
+				if (ownerForm != null && this == ownerForm.CustomLabels[0])
 				{
 					// 両方選択状態の行も解除
 					for (int i = 0; i < ownerForm.CustomLabels[1]._page.Count;++i)
@@ -1012,7 +1022,7 @@ namespace HiLabel
 					}
 				}
 				// 右側
-				else
+				else if (ownerForm != null)
 				{
 					// 左右両方を選択状態にする行は全てオフにする
 					for (int i = 0; i < ownerForm.CustomLabels[0]._page.Count; ++i)
@@ -1045,6 +1055,7 @@ namespace HiLabel
 					Graphics g = CreateGraphics();
 					// Places the caret within the clicked line from the click's X coordinate.
 					_page[SelectedIndex].CalculateCaret(g, _point.X);
+					g.Dispose();
 				}
 
 				// ラベルの変更通知
@@ -1072,7 +1083,7 @@ namespace HiLabel
 			if (TextMode != TextMode.TextMode)
 				return;
 
-			if (Caret.Visibility)
+			if (Caret.Visibility && SelectedIndex >= 0)
 			{
 				_keysBuff = e.KeyCode;
 

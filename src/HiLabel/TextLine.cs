@@ -237,6 +237,7 @@ namespace HiLabel
 
         public TextLine(string data,int line, Color clr)
         {
+            SetDefault();
             for (int i = 0; i < data.Length; i++)
             {
                 TextClass txt = new TextClass(data[i].ToString(), clr);
@@ -329,9 +330,12 @@ namespace HiLabel
                             {
                                 // Math.Abs keeps the strip at least one font height tall when
                                 // LineGap is negative.
-                                g.FillRectangle(new System.Drawing.SolidBrush(LineNumberBackColor), new System.Drawing.Rectangle((int)_Left,
-                                        (int)_y, (int)draw.Width, (int)(Owner.Font.Height + Math.Abs(LineGap))));
-                                g.DrawString(LineNumber.ToString(LineNumberFormat), owner.Font, new System.Drawing.SolidBrush(LineNumberForeColor), new PointF(_Left, _y));
+                                using (SolidBrush back = new SolidBrush(LineNumberBackColor), fore = new SolidBrush(LineNumberForeColor))
+                                {
+                                    g.FillRectangle(back, new System.Drawing.Rectangle((int)_Left,
+                                            (int)_y, (int)draw.Width, (int)(Owner.Font.Height + Math.Abs(LineGap))));
+                                    g.DrawString(LineNumber.ToString(LineNumberFormat), owner.Font, fore, new PointF(_Left, _y));
+                                }
 
                             }
                         }
@@ -370,15 +374,16 @@ namespace HiLabel
                                 pos.Y += owner.Font.Height + LineGap;
                                 if (ShowLineNumber)
                                 {
-                                    g.FillRectangle(new System.Drawing.SolidBrush(LineNumberBackColor), new System.Drawing.Rectangle((int)X,
-                                            (int)pos.Y, (int)draw.Width, (int)(Owner.Font.Height + Math.Abs(LineGap))));
+                                    using (SolidBrush back = new SolidBrush(LineNumberBackColor))
+                                        g.FillRectangle(back, new System.Drawing.Rectangle((int)X,
+                                                (int)pos.Y, (int)draw.Width, (int)(Owner.Font.Height + Math.Abs(LineGap))));
                                     // Wrapped rows get a blank number-column strip and start after
                                     // it, so their text lines up under the first row's text.
-                                    pos.X = draw.Width;
+                                    pos.X = X + draw.Width;
                                 }
                                 else
                                 {
-                                    pos.X = 0;
+                                    pos.X = X;
                                 }
                             }
                         }
@@ -389,7 +394,8 @@ namespace HiLabel
                         {
                             if (pos.Y < owner.ClientAreaWithoutScrollbar.Height + LineGap)
                             {
-                                g.DrawString(_line[i].Text, _owner.Font, new System.Drawing.SolidBrush(_line[i].Color), pos);
+                                using (SolidBrush brush = new SolidBrush(_line[i].Color))
+                                    g.DrawString(_line[i].Text, _owner.Font, brush, pos);
                                 _bVisible = true;
                             }
                             else
@@ -434,8 +440,8 @@ namespace HiLabel
                         {
                             // The highlight is drawn over the text at alpha 50 of 255, so the text
                             // shows through. It covers the full owner width and every wrapped row.
-                            g.FillRectangle(new SolidBrush(System.Drawing.Color.FromArgb(ALPHA_VALUE, owner.ActiveLineColor)),
-                                0, _y, owner.Width, (owner.Font.Height + LineGap) * ContinueLines);
+                            using (SolidBrush highlight = new SolidBrush(System.Drawing.Color.FromArgb(ALPHA_VALUE, owner.ActiveLineColor)))
+                                g.FillRectangle(highlight, 0, _y, owner.Width, (owner.Font.Height + LineGap) * ContinueLines);
                         }
                     }
 
@@ -472,9 +478,12 @@ namespace HiLabel
                         {
                             if (_y < owner.ClientAreaWithoutScrollbar.Height + LineGap)
                             {
-                                g.FillRectangle(new System.Drawing.SolidBrush(LineNumberBackColor), new System.Drawing.Rectangle((int)_Left,
-                                        (int)_y, (int)draw.Width, (int)(Owner.Font.Height + Math.Abs(LineGap))));
-                                g.DrawString(LineNumber.ToString(LineNumberFormat), owner.Font, new System.Drawing.SolidBrush(LineNumberForeColor), new PointF(_Left, _y));
+                                using (SolidBrush back = new SolidBrush(LineNumberBackColor), fore = new SolidBrush(LineNumberForeColor))
+                                {
+                                    g.FillRectangle(back, new System.Drawing.Rectangle((int)_Left,
+                                            (int)_y, (int)draw.Width, (int)(Owner.Font.Height + Math.Abs(LineGap))));
+                                    g.DrawString(LineNumber.ToString(LineNumberFormat), owner.Font, fore, new PointF(_Left, _y));
+                                }
 
                             }
                         }
@@ -493,7 +502,8 @@ namespace HiLabel
                     {
                         if (_y < owner.ClientAreaWithoutScrollbar.Height + LineGap)
                         {
-                            g.DrawString(this.Text, Owner.Font, new System.Drawing.SolidBrush(_clr), new PointF(_Left, _y));
+                            using (SolidBrush brush = new SolidBrush(_clr))
+                                g.DrawString(this.Text, Owner.Font, brush, new PointF(_Left, _y));
                             _bVisible = true;
                         }
                         else
@@ -510,8 +520,8 @@ namespace HiLabel
                     {
                         if (Selected)
                         {
-                            g.FillRectangle(new SolidBrush(System.Drawing.Color.FromArgb(ALPHA_VALUE, owner.ActiveLineColor)),
-                                0, _y, owner.Width, owner.Font.Height);
+                            using (SolidBrush highlight = new SolidBrush(System.Drawing.Color.FromArgb(ALPHA_VALUE, owner.ActiveLineColor)))
+                                g.FillRectangle(highlight, 0, _y, owner.Width, owner.Font.Height);
                         }
                     }
                     _Left += s.Width;

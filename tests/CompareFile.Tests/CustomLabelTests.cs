@@ -83,6 +83,17 @@ namespace CompareFile.Tests
                 Press(view, Keys.Right);
                 Press(view, Keys.Right);
                 Assert.Equal(2, view[1].SelectionStart);
+
+                // A shorter page drops the old selection; outside Form1 a click selects a line again.
+                view.Items = new[] { "xyz" };
+                Press(view, Keys.Left);
+                Assert.Equal(-1, view.SelectedIndex);
+                Cursor.Position = view.PointToScreen(new Point(view.ClientSize.Width - 20, (int)view[0].Y + 3));
+                Ui.Raise(view, "OnClick", EventArgs.Empty);
+                Assert.Equal(0, view.SelectedIndex);
+                Assert.Equal(3, view[0].SelectionStart);
+                Press(view, Keys.Left);
+                Assert.Equal(2, view[0].SelectionStart);
             }
         }
 
@@ -145,6 +156,10 @@ namespace CompareFile.Tests
             view.Items = new[] { "x", "y" };
             Assert.Equal(new[] { "x", "y" }, Enumerable.Range(0, view.Count).Select(i => view[i].Text));
             Assert.Equal(new[] { 1, 2 }, Enumerable.Range(0, view.Count).Select(i => view[i].LineNumber));
+
+            // A line made with its own text colour keeps the default number colours.
+            view.AddCutomizedLine(new TextLine("z", 3, Color.Red));
+            Assert.Equal(new[] { Color.LightGray, Color.Black }, new[] { view[2].LineNumberBackColor, view[2].LineNumberForeColor });
         }
     }
 }
