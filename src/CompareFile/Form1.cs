@@ -829,7 +829,7 @@ namespace CompareFile
                             Line l = new Line(buffer[i].ToString("X4"), line++);
                             _original.Add(l);
                         }
-                        readSize = fb.Read(buffer, 0, blockSize); ;
+                        readSize = fb.Read(buffer, 0, blockSize);
                     }
                 }
             }
@@ -858,7 +858,7 @@ namespace CompareFile
                             Line l = new Line(buffer[i].ToString("X4"), line++);
                             _modified.Add(l);
                         }
-                        readSize = fb.Read(buffer, 0, blockSize); ;
+                        readSize = fb.Read(buffer, 0, blockSize);
                     }
                 }
             }
