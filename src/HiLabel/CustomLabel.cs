@@ -128,9 +128,6 @@ namespace HiLabel
 				// landed on screen. ShowLine and the visible-row count read this flag.
 				_page[i].Visible = false;   // 描画されるかどうかはOnPaint()に任す
 
-				// This PaintEventArgs is not used; each line paints with the control's own e.
-				PaintEventArgs pe = new PaintEventArgs(e.Graphics, new Rectangle(0, (int)y, Width, Font.Height));
-
 				_page[i].X = pos.X;
 				_page[i].Y = y;
 				_page[i].Height = Font.Height;
@@ -641,7 +638,7 @@ namespace HiLabel
 			// example, Maximum 100 and LargeChange 20 give 81, and NewValue 40 gives a percent of
 			// about 0.49.
 			float max = vScrollBar1.Maximum - vScrollBar1.LargeChange + 1;
-			float percent = (float)(newValue) / max;
+			float percent = newValue / max;
 
 			// スクロールの誤差をNewValueで補正する
 			if (percent < 0)

@@ -315,7 +315,7 @@ namespace HiLabel
             // any wrapped row can still show. With height 12, gap 2 and 3 rows it stays visible
             // down to _y > -42. ContinueLines here still holds the count from the previous paint.
             // A pending change forces a paint even when off screen.
-            if ((_y > -(((float)owner.Font.Height) + LineGap) * ContinueLines) && _y < (owner.ClientAreaWithoutScrollbar.Height) || this.Changed)
+            if ((_y > -(owner.Font.Height + LineGap) * ContinueLines) && _y < (owner.ClientAreaWithoutScrollbar.Height) || this.Changed)
             {
 
                 if(DrawChar)
