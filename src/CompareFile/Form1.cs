@@ -466,20 +466,20 @@ namespace CompareFile
         /// <summary>
         /// 子コントロールの活性非活性制御
         /// </summary>
-        /// <param name="blnEnalbe"></param>
-        private void SetEnableChildControls(bool blnEnalbe)
+        /// <param name="blnEnable"></param>
+        private void SetEnableChildControls(bool blnEnable)
         {
-            ckbBinary.Enabled = blnEnalbe;
-            ckbWordWrap.Enabled = blnEnalbe;
-            txtModifiedFile.Enabled = blnEnalbe;
-            txtOriginalFile.Enabled = blnEnalbe;
-            btnCompare.Enabled = blnEnalbe;
-            btnModifiedFile.Enabled = blnEnalbe;
-            btnOriginalFile.Enabled = blnEnalbe;
-            btnVersion.Enabled = blnEnalbe;
+            ckbBinary.Enabled = blnEnable;
+            ckbWordWrap.Enabled = blnEnable;
+            txtModifiedFile.Enabled = blnEnable;
+            txtOriginalFile.Enabled = blnEnable;
+            btnCompare.Enabled = blnEnable;
+            btnModifiedFile.Enabled = blnEnable;
+            btnOriginalFile.Enabled = blnEnable;
+            btnVersion.Enabled = blnEnable;
             // Re-enabling also clears the line lists, so every early return through here frees
             // them.
-            if (blnEnalbe)
+            if (blnEnable)
             {
                 _original.Clear();
                 _modified.Clear();

@@ -364,7 +364,7 @@ namespace HiLabel
 		/// <summary>
 		/// Unlike AddLine, this keeps the line's own number format, colours and drawing settings.
 		/// </summary>
-		public void AddCutomizedLine(TextLine line)
+		public void AddCustomizedLine(TextLine line)
 		{
 			line.Owner = this;
 			_page.Add(line);

@@ -158,7 +158,7 @@ namespace CompareFile.Tests
             Assert.Equal(new[] { 1, 2 }, Enumerable.Range(0, view.Count).Select(i => view[i].LineNumber));
 
             // A line made with its own text colour keeps the default number colours.
-            view.AddCutomizedLine(new TextLine("z", 3, Color.Red));
+            view.AddCustomizedLine(new TextLine("z", 3, Color.Red));
             Assert.Equal(new[] { Color.LightGray, Color.Black }, new[] { view[2].LineNumberBackColor, view[2].LineNumberForeColor });
         }
     }
